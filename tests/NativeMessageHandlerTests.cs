@@ -32,8 +32,9 @@ namespace miberen.tests {
       native.Join ();
       Assert.Empty (receiver.Received);
 
-      NativeMessageHandler.ProcessMessages ();
-      NativeMessageHandler.ProcessMessages ();
+      for (var i = 0; i < 3; i++) {
+        NativeMessageHandler.ProcessMessages ();
+      }
 
       var message = Assert.Single (receiver.Received);
       Assert.Equal (new object[] { 7, "module", arguments, data }, message);
