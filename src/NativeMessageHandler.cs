@@ -13,7 +13,7 @@ namespace miberen {
 
     /// This is a map of callback receivers that will receive messages based
     /// upon the numbers that are returned by the native code.
-    private static Dictionary<int, INativeMessageReceiver> sRegisteredreceivers = new Dictionary<int, INativeMessageReceiver> ();
+    private static Dictionary<int, INativeMessageReceiver> sRegisteredReceivers = new Dictionary<int, INativeMessageReceiver> ();
 
     /// This is a list of messages that will be passed between all of the various
     /// systems that are in need of a native callback message.
@@ -65,7 +65,7 @@ namespace miberen {
       var currentIdentifier = ++sNextReceiverIdentifier;
 
       // Store the receiver in a dictionary.
-      sRegisteredreceivers.Add (currentIdentifier, receiver);
+      sRegisteredReceivers.Add (currentIdentifier, receiver);
 
       return currentIdentifier;
     }
@@ -73,7 +73,7 @@ namespace miberen {
     /// Un-registers a message receiver so that it no longer will receive messages.
     public static void UnregisterMessageReceiver (int receiverIdentifier) {
       // Removing an unknown id is a no-op; messages already buffered for it are later skipped.
-      sRegisteredreceivers.Remove (receiverIdentifier);
+      sRegisteredReceivers.Remove (receiverIdentifier);
     }
 
     /// ProcessMessages will fire all of the pending messages against the
@@ -97,7 +97,7 @@ namespace miberen {
 
           INativeMessageReceiver receiver = null;
           // Messages for unregistered ids are dropped silently, not retried.
-          if (sRegisteredreceivers.TryGetValue (message.CallbackObject, out receiver)) {
+          if (sRegisteredReceivers.TryGetValue (message.CallbackObject, out receiver)) {
             // Delivery runs on the thread that calls ProcessMessages, not the native thread that
             // fired.
             receiver.OnNativeMessageReceived (message.CallbackMethod,
